@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using ModTool.Interface;
+
+public class ObjectID : ModBehaviour
+{
+
+    public string GOID;
+
+    
+}
