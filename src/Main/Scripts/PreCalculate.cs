@@ -151,6 +151,7 @@ public class PreCalculate : ModBehaviour
                 {
                     GeneratedSeed = true;
                     Seed = Seed.Substring(0, Seed.Length - 1);
+                    TheClient.OutgoingSeed = Seed;
                 }
                 if (!GeneratedSeed)
                 {

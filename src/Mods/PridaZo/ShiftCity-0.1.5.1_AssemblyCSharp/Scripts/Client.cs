@@ -12,7 +12,7 @@ public class Client : ModTool.Interface.ModBehaviour {
     public string OutgoingSeed; //The seed sent from the client
 
     int port = 7777;
-    string ip = "203.0.113.10";
+    public string ip = "203.0.113.10";
     short messageID = 1000;
 
     void Start() {

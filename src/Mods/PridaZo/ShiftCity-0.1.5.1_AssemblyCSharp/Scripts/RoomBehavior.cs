@@ -75,8 +75,7 @@ public class RoomBehavior : ModTool.Interface.ModBehaviour {
 
         AllFinishRooms.CopyTo(AllPieces, AllStraightRooms.Length + AllLeftTurns.Length + AllRightTurns.Length + AllHillRoads.Length + AllHillLeftTurns.Length + AllHillRightTurns.Length);
 
-        IndexRotation = (int)Mathf.Repeat(IndexRotation, AllPieces.Length - 1);
-        IndexRotation += 1;
+        IndexRotation = (int)Mathf.Repeat(IndexRotation + 1, AllPieces.Length);
 
         #endregion
 

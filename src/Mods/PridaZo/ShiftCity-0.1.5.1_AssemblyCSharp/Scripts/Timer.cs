@@ -75,7 +75,7 @@ public class EventTimer : ModTool.Interface.ModBehaviour {
             TimerString.text = "Checkpoints: " + CheckpointsRemaining + "/" + MaxChecks;
         }
 
-        if (!Countdown) {
+        else if (!Countdown) {
             //The timer is only awaiting player setting TimeStop = false
             if (!TimeStop) {
                 TimerTime += Time.deltaTime;

@@ -13,7 +13,7 @@ public class TimerTrigger : ModTool.Interface.ModBehaviour {
     public bool IsSingleplayer = true;
 
     private void OnTriggerEnter(Collider other) {
-        if (other.transform.root.name == "Player_Human" && other.transform.root.name == "Player_Networked" && !IsFinish && !IsSingleplayer) {
+        if ((other.transform.root.name == "Player_Human" || other.transform.root.name == "Player_Networked") && !IsFinish && !IsSingleplayer) {
             InTrigger = true;
         }
 
