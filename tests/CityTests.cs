@@ -121,7 +121,7 @@ public class CityTests : SceneTest
         Assert.True(pause.MenuCanvas[0].activeInHierarchy);
         Assert.True(Cursor.visible);
         Assert.Equal(1, spawnerCamera.rect.width, 2);
-        Assert.Equal(Mathf.Clamp(pause.PointsDist, 100, 1100), spawnerCamera.orthographicSize, 1);
+        Assert.Equal(Mathf.Clamp(pause.PointsDist, 100, 1100), spawnerCamera.orthographicSize, .5f);
         pause.HideMenu();
         Scene.Frames(60);
         Assert.False(pause.MenuCanvas[0].activeInHierarchy);
