@@ -27,7 +27,7 @@ public delegate void NetworkMessageDelegate(NetworkMessage netMsg);
 
 public class NetworkMessage
 {
-    public NetworkReader reader;
+    internal NetworkReader reader;
 
     public TMsg ReadMessage<TMsg>() where TMsg : MessageBase, new()
     {
