@@ -37,7 +37,7 @@ public static class Program
                 Scene.Frames(int.Parse(args[0]));
                 return "ran " + args[0] + " frames";
             case "key":
-                Scene.Frame(args.Length > 0 ? string.Join(" ", args).Split(',') : new string[0]);
+                Scene.Frame(string.Join(" ", args).Split(','));
                 return "held " + string.Join(" ", args) + " for a frame";
             case "type" when named?.GetComponent<InputField>() != null:
                 named.GetComponent<InputField>().text = string.Join(" ", args.Skip(1));
