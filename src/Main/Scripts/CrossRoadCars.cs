@@ -24,10 +24,10 @@ public class CrossRoadCars : ModBehaviour
     {
         if (CarsPos.Length > 0)
         {
-            foreach (Transform CarsTable in CarsPos)
+            foreach (Transform Car in CarsPos)
             {
                 RaycastHit rch1;
-                if (Physics.Raycast(new Vector3(CarsTable.position.x, CarsTable.position.y + 1, CarsTable.position.z), CarsTable.forward, out rch1, 10))
+                if (Physics.Raycast(new Vector3(Car.position.x, Car.position.y + 1, Car.position.z), Car.forward, out rch1, 10))
                 {
                     TempSpeed1 = 1f;
                 }
@@ -38,54 +38,54 @@ public class CrossRoadCars : ModBehaviour
 
                 CarSpeed = Mathf.MoveTowards(CarSpeed, TempSpeed1, Time.deltaTime * 50f);
 
-                Vector3 MoveCar = CarsTable.localPosition;
+                Vector3 MoveCar = Car.localPosition;
                 MoveCar.z -= Time.deltaTime * CarSpeed;
                 if (MoveCar.z < -55)
                 {
                     MoveCar.z = 55;
                 }
-                CarsTable.localPosition = MoveCar;
+                Car.localPosition = MoveCar;
             }
         }
 
         if (CarsPos2.Length > 0)
         {
-            foreach (Transform CarsTable in CarsPos2)
+            foreach (Transform Car in CarsPos2)
             {
-                Vector3 MoveCar = CarsTable.localPosition;
+                Vector3 MoveCar = Car.localPosition;
                 MoveCar.z -= Time.deltaTime * CarSpeed2;
                 if (MoveCar.z < -55)
                 {
                     MoveCar.z = 55;
                 }
-                CarsTable.localPosition = MoveCar;
+                Car.localPosition = MoveCar;
             }
         }
 
         if (OpposingCarsPos.Length > 0)
         {
-            foreach (Transform CarsTable in OpposingCarsPos)
+            foreach (Transform Car in OpposingCarsPos)
             {
-                Vector3 MoveCar = CarsTable.localPosition;
+                Vector3 MoveCar = Car.localPosition;
                 MoveCar.z += Time.deltaTime * CarSpeed3;
                 if (MoveCar.z > 55)
                 {
                     MoveCar.z = -55;
                 }
-                CarsTable.localPosition = MoveCar;
+                Car.localPosition = MoveCar;
             }
         }
         if (OpposingCarsPos2.Length > 0)
         {
-            foreach (Transform CarsTable in OpposingCarsPos2)
+            foreach (Transform Car in OpposingCarsPos2)
             {
-                Vector3 MoveCar = CarsTable.localPosition;
+                Vector3 MoveCar = Car.localPosition;
                 MoveCar.z += Time.deltaTime * CarSpeed4;
                 if (MoveCar.z > 55)
                 {
                     MoveCar.z = -55;
                 }
-                CarsTable.localPosition = MoveCar;
+                Car.localPosition = MoveCar;
             }
         }
     }
